@@ -129,7 +129,7 @@ namespace taldario.PDFCreator.HotFolder
 
         /// <summary>
         /// Creates the hot folder, and the source and unprintable folders when their mover is set
-        /// to Move. Returns the folders actually created, in creation order.
+        /// to Directory. Returns the folders actually created, in creation order.
         /// </summary>
         private List<string> CreateRequiredFolders(HotFolderConfig config)
         {
@@ -141,13 +141,13 @@ namespace taldario.PDFCreator.HotFolder
                 createdFolders.Add(config.HotFolderPath);
             }
 
-            if(config.SourceFileMover == FileMover.Move && !_directory.Exists(config.SourceFilesPath))
+            if(config.SourceFileMover == FileMover.Directory && !_directory.Exists(config.SourceFilesPath))
             {
                 _directory.CreateDirectory(config.SourceFilesPath);
                 createdFolders.Add(config.SourceFilesPath);
             }
 
-            if(config.UnprintableFileMover == FileMover.Move && !_directory.Exists(config.UnprintableFilesPath))
+            if(config.UnprintableFileMover == FileMover.Directory && !_directory.Exists(config.UnprintableFilesPath))
             {
                 _directory.CreateDirectory(config.UnprintableFilesPath);
                 createdFolders.Add(config.UnprintableFilesPath);

@@ -136,8 +136,8 @@ namespace taldario.PDFCreator.HotFolder.FileProcessors
         }
 
         /// <summary>
-        /// In WhiteList mode a listed extension is filtered out. In any other filter mode the
-        /// extension is filtered out unless it is listed.
+        /// In WhiteList mode an extension is filtered out unless it is listed. In BlackList mode a
+        /// listed extension is filtered out.
         /// </summary>
         private bool ShouldFilterOut(string extension)
         {
@@ -145,9 +145,9 @@ namespace taldario.PDFCreator.HotFolder.FileProcessors
                 return false;
 
             if (_config.FilterOption == FilterOption.WhiteList)
-                return _config.Filter.Contains(extension); //Contains is OwnCollection extension which ignores case
+                return !_config.Filter.Contains(extension); //Contains is OwnCollection extension which ignores case
 
-            return !_config.Filter.Contains(extension);
+            return _config.Filter.Contains(extension);
         }
 
         /// <summary>

@@ -1,0 +1,7 @@
+namespace taldario.PDFCreator.Core.DirectConversion
+{
+    public interface IDirectConversionHelper
+    {
+        bool IsImageOrDirectConversion(string path);
+    }
+}

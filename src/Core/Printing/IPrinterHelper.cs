@@ -1,0 +1,7 @@
+namespace taldario.PDFCreator.Core.Printing.Printer
+{
+    public interface IPrinterHelper
+    {
+        string GetDefaultPrinter();
+    }
+}

@@ -1,0 +1,7 @@
+namespace taldario.PDFCreator.Core.Services.EnvironmentDetection
+{
+    public interface IDomainDetector
+    {
+        bool ComputerIsPartOfDomain();
+    }
+}

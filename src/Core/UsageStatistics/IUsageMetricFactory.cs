@@ -1,0 +1,9 @@
+using taldario.UsageStatistics;
+
+namespace taldario.PDFCreator.Core.UsageStatistics
+{
+    public interface IUsageMetricFactory
+    {
+        T CreateMetric<T>() where T : UsageMetricBase, new();
+    }
+}

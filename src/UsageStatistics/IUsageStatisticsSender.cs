@@ -1,0 +1,7 @@
+namespace taldario.UsageStatistics
+{
+    public interface IUsageStatisticsSender
+    {
+        void Send(UsageMetricBase metric);
+    }
+}

@@ -1,0 +1,7 @@
+namespace taldario.PDFCreator.Utilities
+{
+    public interface IDriveInfoHelper
+    {
+        bool IsNetworkDrive(string path);
+    }
+}

@@ -1,0 +1,10 @@
+namespace taldario.PDFCreator.Utilities
+{
+    public interface IOsHelper
+    {
+        /// <summary>
+        /// The operating system's name and version.
+        /// </summary>
+        string GetOsVersion();
+    }
+}

@@ -1,0 +1,34 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Threading;
+using taldario.PDFCreator.Core.Controller;
+using Xunit;
+
+namespace taldario.PDFCreator.HotFolder.Tests
+{
+    /// <summary>
+    /// Records what the hot folder hands to the conversion.
+    /// </summary>
+    public class RecordingConversion : IFileConversionHelper
+    {
+        public ConcurrentQueue<(string File, AppStartParameters Parameters)> Converted { get; } = new ConcurrentQueue<(string, AppStartParameters)>();
+
+        public void HandleFileList(IList<string> files, AppStartParameters appStartParameters)
+        {
+            foreach (var file in files)
+                Converted.Enqueue((file, appStartParameters));
+        }
+    }
+
+    public static class Poll
+    {
+        public static void Until(Func<bool> condition)
+        {
+            var deadline = DateTime.UtcNow.AddSeconds(5);
+            while (!condition() && DateTime.UtcNow < deadline)
+                Thread.Sleep(50);
+            Assert.True(condition());
+        }
+    }
+}
