@@ -20,9 +20,9 @@ namespace taldario.PDFCreator.HotFolder.Tests
         private readonly AppSettings _settings = new AppSettings { EnableUsageStatistics = true };
 
         public bool DisableUsageStatistics { get; private set; }
-        public void Send(UsageMetricBase metric) => _sent.Add(metric);
-        public void StartThread(Action action, string threadName) => action();
-        public bool IsNetworkDrive(string path) => path.StartsWith("//");
+        void IUsageStatisticsSender.Send(UsageMetricBase metric) => _sent.Add(metric);
+        void IThreadManager.StartThread(Action action, string threadName) => action();
+        bool IDriveInfoHelper.IsNetworkDrive(string path) => path.StartsWith("//");
 
         private HotFolderUsageStatisticsManager BuildManager()
         {
