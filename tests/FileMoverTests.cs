@@ -10,13 +10,7 @@ namespace taldario.PDFCreator.HotFolder.Tests
     {
         private readonly string _root = Directory.CreateTempSubdirectory("hotfolder-").FullName;
 
-        private string CreateFile(string relativePath)
-        {
-            var path = Path.Combine(_root, relativePath);
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllText(path, relativePath);
-            return path;
-        }
+        private string CreateFile(string relativePath) => TestFiles.Create(_root, relativePath);
 
         [Fact]
         public void Directory_mover_keeps_subfolders_makes_names_unique_and_removes_emptied_folders()

@@ -28,13 +28,7 @@ namespace taldario.PDFCreator.HotFolder.Tests
             return factory.BuildFileProcessor(config);
         }
 
-        private string CreateFile(string relativePath)
-        {
-            var path = Path.Combine(_hotFolder, relativePath);
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllText(path, "content");
-            return path;
-        }
+        private string CreateFile(string relativePath) => TestFiles.Create(_hotFolder, relativePath);
 
         [Theory]
         [InlineData(FilterOption.NoFilter, "a.xyz", true)]

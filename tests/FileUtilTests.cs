@@ -20,10 +20,7 @@ namespace taldario.PDFCreator.HotFolder.Tests
         {
             var root = Directory.CreateTempSubdirectory("hotfolder-").FullName;
             foreach (var file in new[] { "a.pdf", "sub/b.pdf", "$RECYCLE.BIN/c.pdf" })
-            {
-                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(root, file)));
-                File.WriteAllText(Path.Combine(root, file), "");
-            }
+                TestFiles.Create(root, file);
 
             var files = new FileUtil().GetListOfAllFilesInDirectory(root);
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.IO;
 using System.Threading;
 using taldario.PDFCreator.Core.Controller;
 using Xunit;
@@ -18,6 +19,20 @@ namespace taldario.PDFCreator.HotFolder.Tests
         {
             foreach (var file in files)
                 Converted.Enqueue((file, appStartParameters));
+        }
+    }
+
+    public static class TestFiles
+    {
+        /// <summary>
+        /// Writes a file below root, creating its folders; the content is the relative path.
+        /// </summary>
+        public static string Create(string root, string relativePath)
+        {
+            var path = Path.Combine(root, relativePath);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, relativePath);
+            return path;
         }
     }
 
