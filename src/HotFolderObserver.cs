@@ -66,6 +66,11 @@ namespace taldario.PDFCreator.HotFolder
                 }
 
                 _fileSystemWatcher.EnableRaisingEvents = true;
+                tokenSource.Token.Register(() =>
+                {
+                    _fileSystemWatcher.EnableRaisingEvents = false;
+                    _resetEvent.Set();
+                });
                 _logger.Info("Starting to watch {0} at {1}", _config.Printer, _config.HotFolderPath);
 
                 FindExistingFiles();
@@ -79,8 +84,8 @@ namespace taldario.PDFCreator.HotFolder
         }
 
         /// <summary>
-        /// Cancellation only ends the loop once the loop wakes up. Until a new file triggers the
-        /// reset event, the loop stays blocked in WaitOne.
+        /// Cancellation stops the watcher's events and wakes the loop from WaitOne, so the loop
+        /// ends. A later start raises the events again.
         /// </summary>
         public void StopWatching(HotFolderConfig config)
         {
