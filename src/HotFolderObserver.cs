@@ -28,7 +28,7 @@ namespace taldario.PDFCreator.HotFolder
         private readonly IFileProcessorFactory _fileProcessorFactory;
         private readonly IHotFolderUsageStatisticsManager _hotFolderUsageStatisticsManager;
         private readonly IFileSystemWatcher _fileSystemWatcher;
-        private CancellationTokenSource _cancellationToken;
+        private CancellationTokenSource _cancellationTokenSource;
         private HotFolderConfig _config;
 
         public ConcurrentQueue<string> FileQueue { get; } = new ConcurrentQueue<string>();
@@ -55,7 +55,7 @@ namespace taldario.PDFCreator.HotFolder
                 _isRunning = true;
             }
 
-            _cancellationToken = tokenSource;
+            _cancellationTokenSource = tokenSource;
             _config = config;
             var task = Task.Run(() =>
             {
@@ -90,7 +90,7 @@ namespace taldario.PDFCreator.HotFolder
         public void StopWatching(HotFolderConfig config)
         {
             _isRunning = false;
-            _cancellationToken.Cancel();
+            _cancellationTokenSource.Cancel();
         }
 
         /// <summary>
@@ -157,7 +157,7 @@ namespace taldario.PDFCreator.HotFolder
         {
             try
             {
-                while (_isRunning && !_cancellationToken.IsCancellationRequested)
+                while (_isRunning && !_cancellationTokenSource.IsCancellationRequested)
                 {
                     while (FileQueue.IsEmpty == false)
                     {
