@@ -57,7 +57,7 @@ namespace taldario.PDFCreator.HotFolder
 
             _cancellationTokenSource = tokenSource;
             _config = config;
-            var task = Task.Run(() =>
+            return Task.Run(() =>
             {
                 if (!_isInitialized)
                 {
@@ -79,8 +79,6 @@ namespace taldario.PDFCreator.HotFolder
                 ProcessFilesFromQueue();
 
             }, tokenSource.Token);
-            
-            return task;
         }
 
         /// <summary>
@@ -188,8 +186,7 @@ namespace taldario.PDFCreator.HotFolder
             }
             catch (Exception ex)
             {
-                var error = $"An exception occured when processing files: {ex}";
-                _logger.Error(error);
+                _logger.Error($"An exception occured when processing files: {ex}");
             }
         }
     }

@@ -120,11 +120,7 @@ namespace taldario.PDFCreator.HotFolder
 
         public bool IsRunning(HotFolderConfig hotFolderConfig)
         {
-            return _activeObservations.Any(kvp =>
-            {
-                var (key, _) = kvp;
-                return key == hotFolderConfig.Guid;
-            });
+            return _activeObservations.Any(kvp => kvp.Key == hotFolderConfig.Guid);
         }
 
         /// <summary>
